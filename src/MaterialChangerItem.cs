@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MaterialChangerItem : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject thickGo;
+
+    /// <summary>
+    /// Only toggles the tick marker object; the material itself is set by MaterialChanger.
+    /// </summary>
+    public void Thick(bool thick) {
+        thickGo.SetActive(thick);
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class SaveMenuController : MonoBehaviour
+{
+    [SerializeField] private GameObject content;
+    [SerializeField] private SaveItem SaveItem;
+
+    public void Start()
+    {
+        SetUI();
+    }
+
+    /// <summary>
+    /// Rebuilds the list from savedGames. Items marked Default are kept and every other child is
+    /// removed. Destroy is deferred to the end of the frame, so the old items still exist while the
+    /// new ones are added.
+    /// </summary>
+    public void SetUI()
+    {
+        var con = GameObject.Find("GameController").GetComponent<SaveLoadController>();
+
+        foreach (Transform element in content.transform)
+        {
+            var saveItem = element.GetComponent<SaveItem>();
+            if (saveItem.Default) continue;
+            Destroy(element.gameObject);
+        }
+
+        con.savedGames.ForEach(x =>
+        {
+            var go = Instantiate(SaveItem, content.transform, false);
+
+            var imgBytes = System.Convert.FromBase64String(x.screenBase64);
+            // LoadImage resizes the texture to the decoded image, so the 2x2 size is replaced. The
+            // sprite below must read width and height after this call.
+            var tex = new Texture2D(2, 2);
+            tex.LoadImage(imgBytes);
+
+            var sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+            go.SetUi(sp, x.dateTime, x.savedPath, x.guid);
+        });
+    }
+}

@@ -61,6 +61,6 @@ public class BuildCommand : ICommand
         Debug.Log("UNDO-BUILD: " + buildingPart.name);
 
         //undo = delete created part
-        buildingPart.Delete();
+        buildingPart.Delete(null);
     }
 }

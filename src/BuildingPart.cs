@@ -151,7 +151,7 @@ public class BuildingPart : MonoBehaviour {
 		Joint standButtJoint = null;
 		if (joint.Type == JoinType.Both) {
 			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParetntBuildingPart.GetComponent<BuildingPart>().PartType))
-				.Where(x => x.Type == JoinType.None).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
+				.Where(x => x.Type == JoinType.Both).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		} else if (joint.Type == JoinType.Female) {
 			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParetntBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Male).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
@@ -233,7 +233,7 @@ public class BuildingPart : MonoBehaviour {
 		connections.ToList().ForEach(x => {
 			var cols = Physics.OverlapSphere(x.transform.position, 0.1f);
 			var joinable = cols.Select(y => y.GetComponent<Joint>()).Where(y => y != null).Where(y => y.ParetntBuildingPart != gameObject)
-				.Where(y => y.Type != JoinType.None).Where(y => y.Type == x.Type).Where(y => !y.JoinsTo.Except(x.JoinsTo).Any())
+				.Where(y => y.Type != JoinType.Both).Where(y => y.Type == x.Type).Where(y => !y.JoinsTo.Except(x.JoinsTo).Any())
 				.Where(y => Vector3.Distance(x.transform.position, y.transform.position) < .1f).OrderBy(y =>
 				Vector3.Distance(x.transform.position, y.transform.position)).FirstOrDefault();
 			if (joinable != null && x.JoinTo == null) {

@@ -56,7 +56,9 @@ public enum BuildingPartType
 	LargeFurnace,
 	WoodenLadder,
 	ResearchTable,
-	WorkBench1
+	WorkBench1,
+	TESLACOIL,
+	ROADTILE
 };
 
 public enum StabilityNodeType
@@ -69,9 +71,10 @@ public enum StabilityNodeType
 public enum JoinType
 {
 	/// <summary>
-	/// None is zero, so a default-initialized field reads as no joint.
+	/// Both is zero, so a default-initialized field reads as a symmetric joint that pairs with
+	/// another Both joint.
 	/// </summary>
-	None,
+	Both,
 	Female,
 	Male
 };

@@ -98,7 +98,7 @@ public class DestroyCommand : ICommand
             });
         //recalculate stability 
         foreach (var part in buildingParts)
-            part.CalculateStability();
+            part.CalculateStability(null);
 
         //if some building parts which need to be changed in case of undo build command and was changes,
         //we need to do what we pass this changes into building commands

@@ -322,14 +322,13 @@ public class GameController : MonoBehaviour
             else
             {
                 outUpkeep += baseUpkeep * 35 * 0.15f;
-                // Above 125 parts the 20% band for parts 51–125 is not added; only the 33% share
-                // beyond 125 is.
                 if (divisor < 126)
                 {
                     outUpkeep += baseUpkeep * (divisor - 50) * 0.2f;
                 }
                 else
                 {
+                    outUpkeep += baseUpkeep * 75 * 0.2f;
                     outUpkeep += baseUpkeep * (divisor - 125) * 0.33f;
                 }
             }

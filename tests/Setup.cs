@@ -16,6 +16,30 @@ static class Setup
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
     }
 
+    /// <summary>A player on a new machine: no settings, no saves, the main menu on screen.</summary>
+    public static void NewPlayer()
+    {
+        UseTemporaryUserFolder();
+        ClearHistory();
+        UnityEngine.AudioListener.pause = false;
+        Player.Start();
+    }
+
+    /// <summary>A new player who starts a new game and closes the first-run instructions.</summary>
+    public static GameController NewGame()
+    {
+        NewPlayer();
+        Player.Click("PlayButton");
+        Player.Wait(0.5f);
+        Player.Click("InstructionsNextButton");
+        Player.Click("InstructionsCloseButton");
+        return GameController.GetInstance();
+    }
+
+    public static UnityEngine.GameObject Find(string name) => UnityEngine.GameObject.Find(name);
+
+    public static T Find<T>(string name) => Find(name).GetComponent<T>();
+
     /// <summary>The history is static, as in the game; each test starts it empty.</summary>
     public static void ClearHistory()
     {

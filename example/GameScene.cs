@@ -90,6 +90,7 @@ public static class GameScene
         var effect = Host.MakePrefab(new GameObject("DestroyEffect"));
         Build.Add<GameController>(gameGo, ("prefabBank", Prefabs.Bank()), ("materialChanger", materials), ("buildingGo", building),
             ("destroyEffect", effect), ("fpsCounter", fps), ("instructionController", instructions));
+        Build.Add<InputController>(gameGo, ("buildMenu", buildMenu));
     }
 
     static GameObject ItemsMenu(Transform canvas)

@@ -45,7 +45,6 @@ public static class Player
         Press(OnScreen(from));
         for (int i = 1; i <= 10; i++) Press(OnScreen(Vector3.Lerp(from, to, i / 10f)));
         Wait(0.3f);
-        Press(OnScreen(to) + Vector3.right);
         Release(OnScreen(to));
     }
 
@@ -96,7 +95,7 @@ public static class Player
         Host.Run(0.1f);
     }
 
-    static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
+    static string F(float v) => (Mathf.Abs(v) < 0.005f ? 0 : v).ToString("0.##", CultureInfo.InvariantCulture);
     static string F(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
 
     /// <summary>What the screen shows: the active UI, the parts, the ghost, and what was heard or went wrong.</summary>

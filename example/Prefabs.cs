@@ -64,7 +64,7 @@ static class Prefabs
         var go = Build.Node("Joint", part.transform.Find("Joints"));
         go.transform.localPosition = position;
         if (opening is Rect o) Build.Add<BoxCollider>(go, ("size", new Vector3(o.width, o.height, 1)), ("isTrigger", true));
-        else Build.Add<SphereCollider>(go, ("radius", 0.5f), ("isTrigger", true));
+        else Build.Add<SphereCollider>(go, ("radius", 0.25f), ("isTrigger", true));
         Build.Add<Joint>(go, ("Type", type), ("JoinsTo", joinsTo));
     }
 
@@ -172,7 +172,8 @@ static class Prefabs
             foreach (var z in new[] { -0.4f, 0.4f })
             {
                 var p = Build.Node("GroundPoint", points.transform);
-                p.transform.localPosition = new Vector3(x * size.x, 0, z * size.z);
+                // A ladder leans on the line of its feet, so its points lie on the axis it tilts about.
+                p.transform.localPosition = new Vector3(x * size.x, 0, type == WoodenLadder ? 0 : z * size.z);
                 ground.Add(p);
             }
         Build.Wire(go.GetComponent<BuildingPartItem>(), ("groundPoints", ground),

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
@@ -35,6 +36,61 @@ static class Setup
         Player.Click("InstructionsCloseButton");
         return GameController.GetInstance();
     }
+
+    /// <summary>Picks a part in the items menu, on whichever tab holds it.</summary>
+    public static void Pick(BuildingPartType type)
+    {
+        Player.Click("ItemsMenuButton");
+        if (!Player.Click(type + "Item") && (!Player.Click("ItemsTabButton") || !Player.Click(type + "Item")))
+        {
+            Player.Click("TrapsTabButton");
+            Player.Click(type + "Item");
+        }
+        Player.Wait(0.5f);
+    }
+
+    /// <summary>Picks a part, taps where its ghost goes and plants it with the Plant button.</summary>
+    public static BuildingPart Place(BuildingPartType type, float x, float z)
+    {
+        Pick(type);
+        Player.Tap(new UnityEngine.Vector3(x, 0, z));
+        Player.Wait(0.1f);
+        var ghost = Ghost;
+        Player.Click("PlantButton");
+        return ghost;
+    }
+
+    public static BuildingPart Ghost => GameController.GetInstance().ActivePartGo?.GetComponent<BuildingPart>();
+
+    /// <summary>
+    /// A foundation with a wall on its near edge, a doorway with a locked door on its right edge,
+    /// a large box dragged onto it and a floor dragged onto the wall and the doorway.
+    /// </summary>
+    public static GameController SmallBase()
+    {
+        var game = NewGame();
+        Place(BuildingPartType.Foundation, 0, 0);
+        Place(BuildingPartType.Wall, 0, -1.8f);
+        Place(BuildingPartType.Doorway, 1.8f, 0);
+        Place(BuildingPartType.WoodenDoorCodeLock, 1.8f, 0);
+        DragIn(BuildingPartType.LargeWoodenBox, new UnityEngine.Vector3(-4, 0, -4), new UnityEngine.Vector3(-0.5f, 0.4f, 1));
+        DragIn(BuildingPartType.Floor, new UnityEngine.Vector3(0, 0, -6), new UnityEngine.Vector3(0, 2.4f, -1.42f));
+        return game;
+    }
+
+    /// <summary>Spawns a ghost by a tap, drags it from there to a point and plants it.</summary>
+    public static void DragIn(BuildingPartType type, UnityEngine.Vector3 spawn, UnityEngine.Vector3 to)
+    {
+        Pick(type);
+        Player.Tap(spawn);
+        Player.Wait(0.1f);
+        Player.Drag(spawn + UnityEngine.Vector3.up * 0.1f, to);
+        Player.Wait(0.1f);
+        Player.Click("PlantButton");
+    }
+
+    public static BuildingPart Part(BuildingPartType type) =>
+        GameController.GetInstance().GetAllBuildingParts().FirstOrDefault(p => p.PartType == type);
 
     public static UnityEngine.GameObject Find(string name) => UnityEngine.GameObject.Find(name);
 

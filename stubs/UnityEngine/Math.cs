@@ -10,6 +10,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
         public const float Deg2Rad = PI / 180f;
         public static readonly float Epsilon = float.Epsilon;
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sin(float f) => (float)Math.Sin(f);

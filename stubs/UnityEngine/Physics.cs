@@ -18,7 +18,7 @@ namespace UnityEngine
 
         /// <summary>The nearest point of the collider to p; p itself when it lies inside.</summary>
         public abstract Vector3 ClosestPoint(Vector3 p);
-        internal abstract bool Cast(Ray ray, out float distance);
+        internal abstract bool Cast(Ray ray, out float distance, out Vector3 point);
         internal abstract Vector3 Centre { get; }
         internal abstract float Reach { get; }
     }
@@ -46,12 +46,14 @@ namespace UnityEngine
             return transform.TransformPoint(center + local);
         }
 
-        internal override bool Cast(Ray ray, out float distance)
+        internal override bool Cast(Ray ray, out float distance, out Vector3 point)
         {
             var o = transform.InverseTransformPoint(ray.origin) - center;
             var d = transform.InverseTransformPoint(ray.origin + ray.direction) - center - o;
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            int face = 0;
             distance = 0;
+            point = ray.origin;
             for (int i = 0; i < 3; i++)
             {
                 float h = size[i] / 2;
@@ -61,11 +63,20 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (-h - o[i]) / d[i], t2 = (h - o[i]) / d[i];
-                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                if (Mathf.Min(t1, t2) > near)
+                {
+                    near = Mathf.Min(t1, t2);
+                    face = i;
+                }
                 far = Mathf.Min(far, Mathf.Max(t1, t2));
             }
+            if (near > far || near < 0) return false;
+            // The hit lies on the face the ray enters by, exactly.
+            var local = o + d * near;
+            local[face] = (d[face] > 0 ? -size[face] : size[face]) / 2;
             distance = near;
-            return near <= far && near >= 0;
+            point = transform.TransformPoint(center + local);
+            return true;
         }
     }
 
@@ -90,11 +101,12 @@ namespace UnityEngine
             return offset.magnitude <= Reach ? p : Centre + offset.normalized * Reach;
         }
 
-        internal override bool Cast(Ray ray, out float distance)
+        internal override bool Cast(Ray ray, out float distance, out Vector3 point)
         {
             var oc = ray.origin - Centre;
             float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - Reach * Reach, disc = b * b - c;
             distance = -b - Mathf.Sqrt(Mathf.Max(disc, 0));
+            point = ray.GetPoint(distance);
             return disc >= 0 && c > 0 && distance >= 0;
         }
     }
@@ -136,8 +148,8 @@ namespace UnityEngine
         {
             var hits = new List<RaycastHit>();
             foreach (var c in Colliders(layerMask, queryTriggerInteraction))
-                if (c.Cast(ray, out var d) && d <= maxDistance)
-                    hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
+                if (c.Cast(ray, out var d, out var point) && d <= maxDistance)
+                    hits.Add(new RaycastHit { collider = c, distance = d, point = point });
             return hits.OrderBy(h => h.distance).ToArray();
         }
 

@@ -12,26 +12,23 @@ public class BuildTests
     [Fact]
     public void ABaseGoesUpByTapsDragsAndSnaps()
     {
-        var game = NewGame();
-        Place(Foundation, 0, 0);
-        Place(Foundation, 3.2f, 0);
-        Near(new Vector3(3, 0, 0), game.GetAllBuildingParts()[1].transform.position);
-        var wall = Place(Wall, 0, -1.8f);
-        Near(new Vector3(0, 1.4f, -1.5f), wall.transform.position);
-        Assert.Equal(0.7f, wall.stability, 0.001f);
-        var doorway = Place(Doorway, -1.8f, 0);
-        var door = Place(WoodenDoorCodeLock, -1.8f, 0);
-        Near(doorway.transform.position + Vector3.down * 0.2f, door.transform.position);
+        var game = SmallBase();
+        var parts = game.GetAllBuildingParts();
+        Assert.Contains(parts, p => p.PartType == Foundation && Vector3.Distance(p.transform.position, new Vector3(-3, 0, 0)) < 0.01f);
+        var wall = Part(Wall);
+        Near(new Vector3(1.5f, 1.4f, 0), wall.transform.position);
+        Assert.Equal(270, wall.transform.eulerAngles.y, 0.01f);
+        var doorway = Part(Doorway);
+        var door = Part(WoodenDoorCodeLock);
+        Near(new Vector3(0, 1.2f, -1.5f), door.transform.position);
         Assert.Equal(doorway.transform, door.transform.parent);
-        DragIn(LargeWoodenBox, new Vector3(-4, 0, -4), new Vector3(-0.5f, 0.4f, 1));
         var box = Part(LargeWoodenBox);
         Near(new Vector3(-0.5f, 0.4f, 1), box.transform.position);
-        Assert.Equal(BuildingPartType.Foundation, box.transform.parent.GetComponent<BuildingPart>().PartType);
-        DragIn(Floor, new Vector3(0, 0, -6), new Vector3(0, 2.4f, -1.42f));
+        Assert.Equal(parts[0].transform, box.transform.parent);
         var floor = Part(Floor);
         Near(new Vector3(0, 2.4f, 0), floor.transform.position);
         Assert.Equal(1, floor.floor);
-        Assert.True(floor.IsPlaced);
+        Assert.Equal((doorway.stability + wall.stability) * 0.7f, floor.stability, 0.001f);
     }
 
     [Fact]

@@ -63,16 +63,17 @@ static class Setup
     public static BuildingPart Ghost => GameController.GetInstance().ActivePartGo?.GetComponent<BuildingPart>();
 
     /// <summary>
-    /// A foundation with a wall on its near edge, a doorway with a locked door on its right edge,
-    /// a large box dragged onto it and a floor dragged onto the wall and the doorway.
+    /// Two foundations side by side; on the first a doorway with a locked door at the near edge, a
+    /// wall at the right edge, a large box dragged onto it and a floor dragged onto the doorway.
     /// </summary>
     public static GameController SmallBase()
     {
         var game = NewGame();
         Place(BuildingPartType.Foundation, 0, 0);
-        Place(BuildingPartType.Wall, 0, -1.8f);
-        Place(BuildingPartType.Doorway, 1.8f, 0);
-        Place(BuildingPartType.WoodenDoorCodeLock, 1.8f, 0);
+        Place(BuildingPartType.Foundation, -3.2f, 0);
+        Place(BuildingPartType.Doorway, 0.6f, -1.8f);
+        Place(BuildingPartType.Wall, 1.8f, 0);
+        Place(BuildingPartType.WoodenDoorCodeLock, 0, -1.8f);
         DragIn(BuildingPartType.LargeWoodenBox, new UnityEngine.Vector3(-4, 0, -4), new UnityEngine.Vector3(-0.5f, 0.4f, 1));
         DragIn(BuildingPartType.Floor, new UnityEngine.Vector3(0, 0, -6), new UnityEngine.Vector3(0, 2.4f, -1.42f));
         return game;

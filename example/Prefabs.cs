@@ -54,7 +54,8 @@ static class Prefabs
         Build.Node("Joints", go.transform);
         Build.Node("Nodes", go.transform);
         Build.Add<T>(go, ("PartType", type), ("OffsetY", offsetY), ("ghostMaterial", ghost), ("stabilityMaterial", stability),
-            ("materialsTypes", tiers), ("AllowMaterialChange", tiered), ("canBePlacedEverywhere", free), ("canBeRotated", turns));
+            ("materialsTypes", tiers), ("AllowMaterialChange", tiered), ("canBePlacedEverywhere", free), ("canBeRotated", turns),
+            ("stability", typeof(T) == typeof(BuildingPart) ? 0f : 1f));
         return go;
     }
 

@@ -9,8 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = 0.02f;
-        public static float fixedDeltaTime => deltaTime;
-        public static float unscaledDeltaTime => deltaTime;
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
     }
@@ -33,9 +31,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition => mouse;
         public static int touchCount => touchList.Length;
-        public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index) => touchList[index];
-        public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && pressed && !wasPressed;
         public static bool GetMouseButtonUp(int button) => button == 0 && !pressed && wasPressed;
 
@@ -98,8 +94,6 @@ namespace UnityEngine
             all[key] = value;
             System.IO.File.WriteAllLines(File, all.Select(p => p.Key + "\t" + p.Value));
         }
-
-        public static void Save() { }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -114,7 +108,6 @@ namespace UnityEngine
         private static readonly object gate = new object();
 
         public static void Log(object message) => Write(message);
-        public static void LogWarning(object message) => Write(message);
         public static void LogError(object message) => Write(message);
 
         private static void Write(object message)
@@ -133,7 +126,5 @@ namespace UnityEngine.SceneManagement
             Host.pendingLoad = new AsyncOperation { sceneIndex = sceneBuildIndex };
             return Host.pendingLoad;
         }
-
-        public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex).progress = 0.9f;
     }
 }

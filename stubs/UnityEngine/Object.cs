@@ -68,8 +68,6 @@ namespace UnityEngine
                 clone.transform.SetPositionAndRotation(position, rotation);
             });
         }
-
-        public static T FindObjectOfType<T>() where T : Object => Host.Live<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object
@@ -83,14 +81,13 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             scene = Host.scene;
             transform = new Transform { gameObject = this };
             this.components.Add(transform);
             scene?.roots.Add(this);
-            foreach (var type in components) AddComponent(type);
         }
 
         internal GameObject(string name, Transform transform)
@@ -130,8 +127,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.Where(c => c).OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
-
         public T[] GetComponents<T>() => components.Where(c => c).OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -166,9 +161,6 @@ namespace UnityEngine
             return Host.scene?.roots.SelectMany(r => Host.Tree(r.transform))
                 .FirstOrDefault(t => t.gameObject.name == name && t.gameObject.activeInHierarchy)?.gameObject;
         }
-
-        public static GameObject FindWithTag(string tag) => Host.scene?.roots.SelectMany(r => Host.Tree(r.transform))
-            .FirstOrDefault(t => t.gameObject.tag == tag && t.gameObject.activeInHierarchy)?.gameObject;
     }
 
     public class Component : Object
@@ -179,7 +171,6 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -220,8 +211,6 @@ namespace UnityEngine
             Host.Step(co);
             return co;
         }
-
-        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public class YieldInstruction { }

@@ -114,7 +114,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public struct RaycastHit

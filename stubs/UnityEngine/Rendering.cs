@@ -113,10 +113,6 @@ namespace UnityEngine
                     pixels[(destY + y) * width + destX + x] = new Color32(0, 0, 0, 255);
         }
 
-        public void Apply() { }
-
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
-
         internal bool Load(byte[] data)
         {
             Png png;
@@ -154,9 +150,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
     }
 
     public static class QualitySettings
@@ -211,12 +206,6 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string name;
-        public bool IsName(string stateName) => name == stateName;
-    }
-
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
@@ -230,14 +219,10 @@ namespace UnityEngine
         /// <summary>The current state's name, for the host's screen.</summary>
         public string CurrentState => state;
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { name = state };
-
         public void SetTrigger(string name)
         {
             if (isActiveAndEnabled && !triggers.Contains(name)) triggers.Add(name);
         }
-
-        public void ResetTrigger(string name) => triggers.Remove(name);
 
         private void OnEnable()
         {

@@ -25,8 +25,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke()
         {
@@ -57,7 +55,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
@@ -108,16 +105,12 @@ namespace UnityEngine.UI
         public string text { get => m_Text; set => m_Text = value; }
     }
 
-    public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour
     {
         [SerializeField] private bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        /// <summary>Whether the event system has this selected, for the host's screen.</summary>
-        public bool selected { get; private set; }
 
         public bool IsInteractable() => m_Interactable && isActiveAndEnabled;
-        public void OnSelect(BaseEventData eventData) => selected = true;
-        public void OnDeselect(BaseEventData eventData) => selected = false;
     }
 
     public class Button : Selectable, ISubmitHandler, IPointerClickHandler

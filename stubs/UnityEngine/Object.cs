@@ -46,8 +46,6 @@ namespace UnityEngine
             if (obj) Host.destroyQueue.Add(obj);
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false);
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object

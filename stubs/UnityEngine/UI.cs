@@ -105,12 +105,16 @@ namespace UnityEngine.UI
         public string text { get => m_Text; set => m_Text = value; }
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : UIBehaviour, ISelectHandler, IDeselectHandler
     {
         [SerializeField] private bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+        /// <summary>Whether the event system has this selected, as its highlight shows.</summary>
+        public bool selected { get; private set; }
 
         public bool IsInteractable() => m_Interactable && isActiveAndEnabled;
+        public void OnSelect(BaseEventData eventData) => selected = true;
+        public void OnDeselect(BaseEventData eventData) => selected = false;
     }
 
     public class Button : Selectable, ISubmitHandler, IPointerClickHandler

@@ -105,19 +105,20 @@ public class EditTests
         Place(Doorway, 3.6f, -1.8f);
         var first = Place(WoodenDoorCodeLock, 0, -1.8f);
         var second = Place(WoodenDoorCodeLock, 3, -1.8f);
-        var lockedPrice = game.CalculatePrice().Metal;
+        Assert.Equal("200", MetalOnThePricePanel());
         Player.Tap(new Vector3(0, 1.2f, -1.55f));
         Assert.Equal("lock", Find<Image>("CodelockButton").sprite.name);
         Player.Click("CodelockButton");
         Assert.False(first.IsCodeLockActive);
         Assert.Equal("unlock", Find<Image>("CodelockButton").sprite.name);
-        Assert.Equal(lockedPrice - 100, game.CalculatePrice().Metal);
         Player.Tap(new Vector3(3, 1.2f, -1.55f));
         Assert.Equal("lock-unlock", Find<Image>("CodelockButton").sprite.name);
+        Player.Tap(new Vector3(0, 1.2f, -1.55f));
         Player.Click("CodelockButton");
-        Assert.True(second.IsCodeLockActive);
+        Assert.False(second.IsCodeLockActive);
         Player.Click("PlantButton");
         Assert.False(Find("CodelockButton"));
+        Assert.Equal("0", MetalOnThePricePanel());
 
         Pick(ArmoredDoorCodeLock);
         Player.Tap(new Vector3(-6, 0, -6));
@@ -126,6 +127,15 @@ public class EditTests
         Assert.False(Ghost.IsCodeLockActive);
         Player.Click("CodelockButton");
         Assert.True(Ghost.IsCodeLockActive);
+    }
+
+    static string MetalOnThePricePanel()
+    {
+        Player.Click("PriceButton");
+        var metal = Find<Text>("MetalFragment").text;
+        Player.Click("PriceCloseButton");
+        Player.Wait(0.5f);
+        return metal;
     }
 
     [Fact]

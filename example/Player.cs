@@ -1,6 +1,7 @@
 // The host's part: starts the game, plays it as a player does (buttons, taps, drags, twists,
 // the pointer and time) and tells what the screen shows.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -25,7 +26,8 @@ public static class Player
     /// <summary>Taps the n-th active button of that name; false when there is none.</summary>
     public static bool Click(string name, int n = 1)
     {
-        var button = Host.Roots.SelectMany(r => r.GetComponentsInChildren<Button>()).Where(b => b.name == name).Skip(n - 1).FirstOrDefault();
+        var button = Visible(GameObject.Find("Canvas").transform).Select(t => t.GetComponent<Button>())
+            .Where(b => b != null && b.name == name).Skip(n - 1).FirstOrDefault();
         if (button == null) return false;
         Host.Invoke(() => ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler));
         Host.Frame();
@@ -104,7 +106,7 @@ public static class Player
         var s = new StringBuilder();
         s.AppendLine("== scene " + Host.SceneIndex + (Host.SceneIndex == 0 ? " (main menu)" : " (game)")
             + ", quality " + QualitySettings.names[QualitySettings.GetQualityLevel()] + (AudioListener.pause ? ", sound off" : ""));
-        Describe(GameObject.Find("Canvas").transform, s);
+        Describe(s);
         var game = GameController.GetInstance();
         if (Host.SceneIndex == 1 && game)
         {
@@ -132,11 +134,21 @@ public static class Player
 
     static readonly string[] Panels = { "MainMenu", "LoadMenu", "OptionsMenu", "SaveMenu" };
 
-    /// <summary>The active UI below t, leaving out what its animator keeps off screen.</summary>
-    static void Describe(Transform t, StringBuilder s)
+    /// <summary>The active UI at and below t, leaving out what an animator keeps off screen.</summary>
+    static IEnumerable<Transform> Visible(Transform t)
     {
-        if (!t.gameObject.activeSelf) return;
-        foreach (var c in t.GetComponents<Component>())
+        if (!t.gameObject.activeSelf) yield break;
+        yield return t;
+        var state = t.GetComponent<Animator>()?.CurrentState;
+        if (state == "Hidden") yield break;
+        foreach (Transform child in t)
+            if (!Panels.Contains(child.name) || child.name == state)
+                foreach (var v in Visible(child)) yield return v;
+    }
+
+    static void Describe(StringBuilder s)
+    {
+        foreach (var c in Visible(GameObject.Find("Canvas").transform).SelectMany(t => t.GetComponents<Component>()))
         {
             var line = c switch
             {
@@ -149,10 +161,6 @@ public static class Player
             };
             if (line != null) s.AppendLine(line);
         }
-        var state = t.GetComponent<Animator>()?.CurrentState;
-        if (state == "Hidden") return;
-        foreach (Transform child in t)
-            if (!Panels.Contains(child.name) || child.name == state) Describe(child, s);
     }
 
     static string Look(Image image) => (image.sprite != null ? " [" + image.sprite.name + "]" : "")

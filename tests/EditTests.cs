@@ -45,6 +45,7 @@ public class EditTests
         NewPlayer();
         Player.Click("OptionsButton");
         Player.Click("StabilityToggle");
+        Player.Click("OptionsBackButton");
         Player.Click("PlayButton");
         Player.Wait(0.5f);
         Player.Click("InstructionsNextButton");

@@ -41,6 +41,7 @@ public class MenuTests
         Player.Click("FpsToggle");
         Assert.Equal((0, 0, 1), (PlayerPrefs.GetInt("SoundOn"), PlayerPrefs.GetInt("StabilityOn"), PlayerPrefs.GetInt("FpsOn")));
         Assert.True(AudioListener.pause);
+        Player.Click("OptionsBackButton");
         Player.Click("PlayButton");
         Player.Wait(0.5f);
         Assert.False(GameController.GetInstance().StabilityOn);

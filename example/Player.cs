@@ -57,7 +57,7 @@ public static class Player
         Touch Finger(int id, float angle, UnityEngine.TouchPhase phase)
         {
             var r = Quaternion.Euler(0, 0, angle) * new Vector3(60, 0, 0);
-            return new Touch { fingerId = id, position = centre + (Vector2)(r * (id == 0 ? -1 : 1)), phase = phase };
+            return new Touch { position = centre + (Vector2)(r * (id == 0 ? -1 : 1)), phase = phase };
         }
         Host.SetTouches(Finger(0, 0, UnityEngine.TouchPhase.Began), Finger(1, 0, UnityEngine.TouchPhase.Began));
         Host.Frame();

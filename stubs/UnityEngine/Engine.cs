@@ -17,9 +17,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -38,13 +36,8 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             wasPressed = pressed;
-            if (touchList.Any(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled))
-                touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled).ToArray();
-            for (int i = 0; i < touchList.Length; i++)
-            {
-                touchList[i].phase = TouchPhase.Stationary;
-                touchList[i].deltaPosition = Vector2.zero;
-            }
+            touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled).ToArray();
+            for (int i = 0; i < touchList.Length; i++) touchList[i].phase = TouchPhase.Stationary;
         }
     }
 

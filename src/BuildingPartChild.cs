@@ -5,7 +5,7 @@ public class BuildingPartChild : BuildingPart
 {
     public override void Join(Joint joint)
     {
-        snapped = true;
+        IsSnapped = true;
         // First throws when no own connection accepts the target part type.
         Joint closestOwn = connections.Where(x => x.JoinsTo.Contains(joint.ParetntBuildingPart.GetComponent<BuildingPart>().PartType)).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
         transform.rotation = joint.ParetntBuildingPart.transform.rotation;

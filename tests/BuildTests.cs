@@ -32,6 +32,18 @@ public class BuildTests
     }
 
     [Fact]
+    public void ADoorDraggedIntoItsDoorwayStaysSnappedAndPlants()
+    {
+        NewGame();
+        Place(Foundation, 0, 0);
+        var doorway = Place(Doorway, 0.6f, -1.8f);
+        DragIn(WoodenDoorCodeLock, new Vector3(4, 0, -4), new Vector3(0, 0.4f, -1.5f));
+        var door = Part(WoodenDoorCodeLock);
+        Near(new Vector3(0, 1.2f, -1.5f), door.transform.position);
+        Assert.Equal(doorway.transform, door.transform.parent);
+    }
+
+    [Fact]
     public void GhostsAreRefusedWhereThePlacementRulesSayAndShowRed()
     {
         var game = NewGame();

@@ -133,8 +133,9 @@ public class GameController : MonoBehaviour
 
     public void ConfirmSelection()
     {
-        // Recolouring happens only on confirm; selecting alone never changes a part's material.
-        selection.ForEach(x => { x.materialType = ActiveMaterialType; x.Deselect(); });
+        // Recolouring happens only on confirm, and only for parts that allow a material change;
+        // selecting alone never changes a part's material.
+        selection.ForEach(x => { if (x.AllowMaterialChange) x.materialType = ActiveMaterialType; x.Deselect(); });
         selection.Clear();
     }
 

@@ -77,6 +77,21 @@ public class EditTests
     }
 
     [Fact]
+    public void ConfirmLeavesPartsThatTakeNoMaterialAsTheyAre()
+    {
+        var game = NewGame();
+        Place(Foundation, 0, 0);
+        Place(Doorway, 0.6f, -1.8f);
+        var door = Place(WoodenDoorCodeLock, 0, -1.8f);
+        Player.Tap(new Vector3(0, 1.2f, -1.6f));
+        Player.Click("PlantButton");
+        Assert.Empty(game.selection);
+        Assert.Equal(MaterialType.None, door.materialType);
+        Player.Click("PriceButton");
+        Assert.Equal("385", Find<Text>("Wood").text);
+    }
+
+    [Fact]
     public void UndoAndRedoReplayBuildsAndTheirButtonsFollow()
     {
         var game = NewGame();

@@ -37,6 +37,15 @@ public static class CommandManager
         commands[++activeCommandIndex].Redo();
     }
 
+    /// <summary>
+    /// Empties the history; each game starts with nothing to undo or redo.
+    /// </summary>
+    public static void Clear()
+    {
+        commands.Clear();
+        activeCommandIndex = -1;
+    }
+
     public static bool CanUndo()
     {
         return activeCommandIndex > -1;

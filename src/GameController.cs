@@ -44,6 +44,7 @@ public class GameController : MonoBehaviour
         // Assigned here rather than at declaration, so GetInstance() returns null until this Awake
         // has run.
         instance = this;
+        CommandManager.Clear();
         MaxFloor = 0;
         priceDb = new PriceDatabase();
         StabilityOn = PlayerPrefs.GetInt("StabilityOn", 1) == 1;

@@ -112,6 +112,21 @@ public class EditTests
     }
 
     [Fact]
+    public void ANewGameStartsWithNoHistory()
+    {
+        NewGame();
+        Place(Foundation, 0, 0);
+        Player.Click("PauseButton");
+        Player.Click("QuitButton");
+        Player.Click("QuitConfirmButton");
+        Player.Wait(0.5f);
+        Player.Click("PlayButton");
+        Player.Wait(0.5f);
+        Assert.False(Find<Button>("UndoButton").interactable);
+        Assert.False(Find<Button>("RedoButton").interactable);
+    }
+
+    [Fact]
     public void CodelocksGoOnAndOffTheSelectionAndTheGhostAndCostMetal()
     {
         var game = NewGame();

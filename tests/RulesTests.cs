@@ -15,7 +15,7 @@ public class RulesTests
     [Fact]
     public void HistoryMovesBothWaysAndANewCommandCutsTheRedoTail()
     {
-        Setup.ClearHistory();
+        CommandManager.Clear();
         var log = new List<string>();
         Assert.False(CommandManager.CanUndo());
         Assert.False(CommandManager.CanRedo());

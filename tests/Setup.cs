@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
 
@@ -21,7 +20,6 @@ static class Setup
     public static void NewPlayer()
     {
         UseTemporaryUserFolder();
-        ClearHistory();
         UnityEngine.AudioListener.pause = false;
         Player.Start();
     }
@@ -96,11 +94,4 @@ static class Setup
     public static UnityEngine.GameObject Find(string name) => UnityEngine.GameObject.Find(name);
 
     public static T Find<T>(string name) => Find(name).GetComponent<T>();
-
-    /// <summary>The history is static, as in the game; each test starts it empty.</summary>
-    public static void ClearHistory()
-    {
-        CommandManager.commands.Clear();
-        typeof(CommandManager).GetField("activeCommandIndex", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
-    }
 }

@@ -46,10 +46,7 @@ public class EditTests
         Player.Click("OptionsButton");
         Player.Click("StabilityToggle");
         Player.Click("OptionsBackButton");
-        Player.Click("PlayButton");
-        Player.Wait(0.5f);
-        Player.Click("InstructionsNextButton");
-        Player.Click("InstructionsCloseButton");
+        Play();
         Place(Foundation, 0, 0);
         Assert.Equal(1, Place(Wall, 0, -1.8f).stability);
     }
@@ -116,10 +113,7 @@ public class EditTests
     {
         NewGame();
         Place(Foundation, 0, 0);
-        Player.Click("PauseButton");
-        Player.Click("QuitButton");
-        Player.Click("QuitConfirmButton");
-        Player.Wait(0.5f);
+        QuitToTheMainMenu();
         Player.Click("PlayButton");
         Player.Wait(0.5f);
         Assert.False(Find<Button>("UndoButton").interactable);

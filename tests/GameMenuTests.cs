@@ -22,10 +22,7 @@ public class GameMenuTests
         Player.Click("InstructionsCloseButton");
         Assert.False(Shown("Instructions"));
         Assert.True(Shown("MainUI"));
-        Player.Click("PauseButton");
-        Player.Click("QuitButton");
-        Player.Click("QuitConfirmButton");
-        Player.Wait(0.5f);
+        QuitToTheMainMenu();
         Player.Click("PlayButton");
         Player.Wait(0.5f);
         Assert.False(Shown("Instructions"));

@@ -78,10 +78,7 @@ public class SaveLoadTests
         Assert.Equal(built, Parts(game));
         Assert.Equal(0.7f, Part(Doorway).stability, 0.001f);
 
-        Player.Click("PauseButton");
-        Player.Click("QuitButton");
-        Player.Click("QuitConfirmButton");
-        Player.Wait(0.5f);
+        QuitToTheMainMenu();
         Player.Click("LoadButton");
         Player.Click("LoadItemDeleteButton");
         Player.Click("DeleteDialogConfirmButton");

@@ -28,11 +28,26 @@ static class Setup
     public static GameController NewGame()
     {
         NewPlayer();
+        return Play();
+    }
+
+    /// <summary>Plays from the main menu on a first run and closes the instructions.</summary>
+    public static GameController Play()
+    {
         Player.Click("PlayButton");
         Player.Wait(0.5f);
         Player.Click("InstructionsNextButton");
         Player.Click("InstructionsCloseButton");
         return GameController.GetInstance();
+    }
+
+    /// <summary>Quits the game from the pause menu without saving and waits for the main menu.</summary>
+    public static void QuitToTheMainMenu()
+    {
+        Player.Click("PauseButton");
+        Player.Click("QuitButton");
+        Player.Click("QuitConfirmButton");
+        Player.Wait(0.5f);
     }
 
     /// <summary>Picks a part in the items menu, on whichever tab holds it.</summary>

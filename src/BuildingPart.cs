@@ -316,10 +316,9 @@ public class BuildingPart : MonoBehaviour {
 			x.Disconnect();
 		});
 
-		// The parts that touched this one are recalculated on a thread-pool thread, so the
-		// collapse check in CalculateStability hands Delete and colour changes back to the main
-		// thread through the Dispatcher.
-		System.Threading.ThreadPool.QueueUserWorkItem(x => tmp.ForEach(y => y.CalculateStability(command)));
+		// The parts that touched this one are recalculated later on the main thread, through the
+		// Dispatcher's queue, since they and their renderers may only be touched there.
+		UnityToolbag.Dispatcher.InvokeAsync(() => tmp.ForEach(y => y.CalculateStability(command)));
 		Destroy(gameObject);
 	}
 	private bool beingDestroyed;

@@ -47,8 +47,13 @@ public class EditTests
         Player.Click("StabilityToggle");
         Player.Click("OptionsBackButton");
         Play();
-        Place(Foundation, 0, 0);
+        var foundation = Place(Foundation, 0, 0);
         Assert.Equal(1, Place(Wall, 0, -1.8f).stability);
+        Player.Click("StabilityViewButton");
+        Player.Tap(WallFace);
+        Player.Click("DeleteButton");
+        Player.Wait(0.1f);
+        Assert.Equal(Color.green, foundation.GetComponent<MeshRenderer>().material.color);
     }
 
     [Fact]

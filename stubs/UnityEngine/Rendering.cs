@@ -45,10 +45,15 @@ namespace UnityEngine
         {
             get
             {
+                Host.MainThreadOnly("get_material");
                 if (shared != null && shared != own) shared = own = new Material(shared) { name = shared.name + " (Instance)" };
                 return own;
             }
-            set => shared = value;
+            set
+            {
+                Host.MainThreadOnly("set_material");
+                shared = value;
+            }
         }
     }
 

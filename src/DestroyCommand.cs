@@ -76,10 +76,14 @@ public class DestroyCommand : ICommand
         // The old references point to destroyed objects, so the list is refilled with the new
         // instances in the sorted order.
         buildingParts.Clear();
-        //order - first foundations, then the rest
-        buildingPartsData.OrderBy(x => (int) x.type < 15 ? 0 : 1)
-            .ThenBy(x => x.positionY)
-            .ToList().ForEach(x =>
+        //order - first foundations, then the rest; the build commands are sorted with their parts,
+        //so they stay parallel to buildingParts
+        var sorted = buildingPartsData.Select((data, i) => (data, build: associateBuildCommands[i]))
+            .OrderBy(x => (int) x.data.type < 15 ? 0 : 1)
+            .ThenBy(x => x.data.positionY).ToList();
+        buildingPartsData = sorted.Select(x => x.data).ToList();
+        associateBuildCommands = sorted.Select(x => x.build).ToList();
+        buildingPartsData.ForEach(x =>
             {
                 //reinstantiate all deleted parts with right values
                 var part = GameController.GetInstance().InstantiateBuildingPart(x.type,

@@ -111,6 +111,13 @@ public class EditTests
         Assert.Equal(2, game.GetAllBuildingParts().Count);
         Assert.Equal(0.7f, Part(Wall).stability, 0.001f);
         Assert.False(Find<Button>("RedoButton").interactable);
+        Player.Tap(WallFace);
+        Player.Tap(new Vector3(0, 0.4f, 1.4f));
+        Player.Click("DeleteButton");
+        Player.Click("UndoButton");
+        Player.Click("UndoButton");
+        Player.Wait(0.1f);
+        Assert.Equal(Foundation, Assert.Single(game.GetAllBuildingParts()).PartType);
     }
 
     [Fact]

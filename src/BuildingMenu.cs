@@ -22,9 +22,8 @@ public class BuildingMenu : MonoBehaviour
         this.animator = this.GetComponent<Animator>();
         pointer = new PointerEventData(EventSystem.current);
         elementCount = elements.Count;
-        // An empty list makes this infinite, not zero, so the zero check in Update does not catch
-        // it.
-        angleOffset = 360f / elementCount;
+        // An empty list leaves this at zero, which the zero check in Update catches.
+        angleOffset = elementCount > 0 ? 360f / elementCount : 0;
         for (int i = 0; i < elementCount; i++)
         {
             elements[i].assignedIndex = i;

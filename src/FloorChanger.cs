@@ -49,11 +49,12 @@ public class FloorChanger : MonoBehaviour
         if (CurrentFloor < 1) {
             return;
         }
-        // Leaving Inf. goes straight to one below MaxFloor; e.g. MaxFloor 3 gives floor 2.
+        // Leaving Inf. goes straight to one below MaxFloor, but not below floor 0; e.g. MaxFloor 3
+        // gives floor 2.
         if (infinity)
         {
             infinity = false;
-            CurrentFloor = (int)GameController.GetInstance().MaxFloor - 1;
+            CurrentFloor = Mathf.Max(0, (int)GameController.GetInstance().MaxFloor - 1);
             upButton.interactable = true;
             downButton.interactable = true;
         }

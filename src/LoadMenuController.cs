@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Collections.Generic;
 
 public class LoadMenuController : MonoBehaviour
 {
@@ -8,6 +9,7 @@ public class LoadMenuController : MonoBehaviour
     private GameObject content;
     [SerializeField]
     private LoadItem LoadItem;
+    private List<Sprite> thumbnails = new List<Sprite>();
 
     public void Start() {
         SetUI();
@@ -23,6 +25,11 @@ public class LoadMenuController : MonoBehaviour
         {
             GameObject.Destroy(child.gameObject);
         }
+        thumbnails.ForEach(x => {
+            GameObject.Destroy(x.texture);
+            GameObject.Destroy(x);
+        });
+        thumbnails.Clear();
 
         con.savedGames.ForEach(x => {
             LoadItem load = GameObject.Instantiate(LoadItem, content.transform);
@@ -34,6 +41,7 @@ public class LoadMenuController : MonoBehaviour
             // Pivot at the centre of the full screenshot so the thumbnail scales evenly in the
             // list entry.
             Sprite sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            thumbnails.Add(sprite);
             load.SetUi(sprite, x.dateTime, x.savedPath, x.guid);
         });
     }

@@ -84,6 +84,7 @@ public class SaveLoadController : MonoBehaviour
         catch { }
         can.enabled = true;
         byte[] bytes = tex.EncodeToPNG();
+        Destroy(tex);
         string base64Screen = Convert.ToBase64String(bytes);
 
         // Overwriting deletes the previous state file only after the entry points at the new one.

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class SaveMenuController : MonoBehaviour
 {
     [SerializeField] private GameObject content;
     [SerializeField] private SaveItem SaveItem;
+    private List<Sprite> thumbnails = new List<Sprite>();
 
     public void Start()
     {
@@ -25,6 +27,12 @@ public class SaveMenuController : MonoBehaviour
             if (saveItem.Default) continue;
             Destroy(element.gameObject);
         }
+        thumbnails.ForEach(x =>
+        {
+            Destroy(x.texture);
+            Destroy(x);
+        });
+        thumbnails.Clear();
 
         con.savedGames.ForEach(x =>
         {
@@ -37,6 +45,7 @@ public class SaveMenuController : MonoBehaviour
             tex.LoadImage(imgBytes);
 
             var sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+            thumbnails.Add(sp);
             go.SetUi(sp, x.dateTime, x.savedPath, x.guid);
         });
     }

@@ -40,9 +40,11 @@ public class SaveLoadTests
 
         Thread.Sleep(1100);
         var oldPath = save.savedPath;
+        var oldThumbnail = Find<SaveItem>("SaveItem(Clone)").GetComponentInChildren<Image>().sprite;
         Player.Click("SaveItemButton");
         Assert.NotNull(Find("OverrideDialog"));
         Player.Click("OverrideDialogConfirmButton");
+        Assert.False(oldThumbnail.texture);
         Assert.False(File.Exists(oldPath));
         Assert.True(File.Exists(save.savedPath));
         Assert.Equal(1, ListedSaves("SaveItemButton"));

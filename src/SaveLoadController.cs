@@ -87,7 +87,8 @@ public class SaveLoadController : MonoBehaviour
         Destroy(tex);
         string base64Screen = Convert.ToBase64String(bytes);
 
-        // Overwriting deletes the previous state file only after the entry points at the new one.
+        // Overwriting deletes the previous state file only after the entry points at the new one,
+        // and keeps it when the new one took its path, as a save in the same second does.
         if (savedGames.Any(x => x.guid == guid) && !string.IsNullOrEmpty(guid))
         {
             var changeGame = savedGames.FirstOrDefault(x => x.guid == guid);
@@ -95,7 +96,7 @@ public class SaveLoadController : MonoBehaviour
             changeGame.dateTime = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
             changeGame.savedPath = savedPath;
             changeGame.screenBase64 = base64Screen;
-            File.Delete(deleteFilepath);
+            if (deleteFilepath != savedPath) File.Delete(deleteFilepath);
         }
         else {
             SaveGame newGame = new SaveGame()

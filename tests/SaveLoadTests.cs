@@ -48,6 +48,9 @@ public class SaveLoadTests
         Assert.False(File.Exists(oldPath));
         Assert.True(File.Exists(save.savedPath));
         Assert.Equal(1, ListedSaves("SaveItemButton"));
+        Player.Click("SaveItemButton");
+        Player.Click("OverrideDialogConfirmButton");
+        Assert.True(File.Exists(save.savedPath));
 
         Player.Click("SaveItemDeleteButton");
         Player.Click("DeleteDialogCancelButton");

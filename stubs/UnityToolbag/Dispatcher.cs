@@ -10,7 +10,6 @@ namespace UnityToolbag
     public class Dispatcher : MonoBehaviour
     {
         private static readonly Queue<Action> queue = new Queue<Action>();
-        private static Thread mainThread;
 
         /// <summary>Queues an action for the main thread.</summary>
         public static void InvokeAsync(Action action)
@@ -21,7 +20,7 @@ namespace UnityToolbag
         /// <summary>Runs an action on the main thread at once; from another thread, waits until it has run.</summary>
         public static void Invoke(Action action)
         {
-            if (Thread.CurrentThread == mainThread || mainThread == null)
+            if (Thread.CurrentThread == Host.mainThread || Host.mainThread == null)
             {
                 action();
                 return;
@@ -35,11 +34,6 @@ namespace UnityToolbag
                 });
                 done.Wait();
             }
-        }
-
-        private void Awake()
-        {
-            mainThread = Thread.CurrentThread;
         }
 
         private void Update()

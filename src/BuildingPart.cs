@@ -49,7 +49,7 @@ public class BuildingPart : MonoBehaviour {
 	private CollisionController collisionController;
 	[SerializeField]
 	private float snapDelay = 0.2f;
-	private float currentSnapDealy;
+	private float currentSnapDelay;
 	protected void Awake() {
 		defaultMaterial = GetComponent<MeshRenderer>().material;
 		connections = GetComponentsInChildren<Joint>();
@@ -65,8 +65,8 @@ public class BuildingPart : MonoBehaviour {
 	}
 
 	private void Update() {
-		if (currentSnapDealy > 0 && IsPlaced == false) {
-			currentSnapDealy -= Time.deltaTime;
+		if (currentSnapDelay > 0 && IsPlaced == false) {
+			currentSnapDelay -= Time.deltaTime;
 		}
 	}
 
@@ -81,9 +81,9 @@ public class BuildingPart : MonoBehaviour {
 		}
 		set {
 			if (value) {
-				currentSnapDealy = snapDelay;
+				currentSnapDelay = snapDelay;
 			} else {			
-				if (currentSnapDealy > 0) {
+				if (currentSnapDelay > 0) {
 					return;
 				}
 			}
@@ -150,13 +150,13 @@ public class BuildingPart : MonoBehaviour {
 		IsSnapped = true;
 		Joint standButtJoint = null;
 		if (joint.Type == JoinType.Both) {
-			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParetntBuildingPart.GetComponent<BuildingPart>().PartType))
+			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Both).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		} else if (joint.Type == JoinType.Female) {
-			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParetntBuildingPart.GetComponent<BuildingPart>().PartType))
+			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Male).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		} else if (joint.Type == JoinType.Male) {
-			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParetntBuildingPart.GetComponent<BuildingPart>().PartType))
+			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Female).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		}
 		var directions = new List<Vector3>(){
@@ -164,19 +164,19 @@ public class BuildingPart : MonoBehaviour {
 		};
 		// Up and down joints have no horizontal direction, so the part's forward axis is used
 		// instead when working out the yaw.
-		var podstawa = standButtJoint.DirectionFromCenter.normalized.Contained(directions) ? standButtJoint.ParetntBuildingPart.transform.forward : standButtJoint.DirectionFromCenter.normalized;
-		var przystawka = joint.DirectionFromCenter.normalized.Contained(directions) ? joint.ParetntBuildingPart.transform.forward * -1 : joint.DirectionFromCenter.normalized;
+		var podstawa = standButtJoint.DirectionFromCenter.normalized.Contained(directions) ? standButtJoint.ParentBuildingPart.transform.forward : standButtJoint.DirectionFromCenter.normalized;
+		var przystawka = joint.DirectionFromCenter.normalized.Contained(directions) ? joint.ParentBuildingPart.transform.forward * -1 : joint.DirectionFromCenter.normalized;
 		// For a floor-like part snapping to a vertical joint, the target part's forward axis is
 		// flipped to the side this part is on, so the part extends away from the target part.
 		if (joint.DirectionFromCenter.normalized.Contained(directions) && new BuildingPartType[] { 
 				BuildingPartType.Floor, BuildingPartType.FLoorFrame, BuildingPartType.FloorTriangle, BuildingPartType.Roof
 			}.Contains(PartType)) {
-			var dir = transform.position - joint.ParetntBuildingPart.transform.position;
-			var dot = Vector3.Dot(dir, joint.ParetntBuildingPart.transform.forward);
+			var dir = transform.position - joint.ParentBuildingPart.transform.position;
+			var dot = Vector3.Dot(dir, joint.ParentBuildingPart.transform.forward);
 			if (dot > 0) {
-				przystawka = joint.ParetntBuildingPart.transform.forward;
+				przystawka = joint.ParentBuildingPart.transform.forward;
 			} else {
-				przystawka = joint.ParetntBuildingPart.transform.forward * -1;
+				przystawka = joint.ParentBuildingPart.transform.forward * -1;
 			}
 		}
 		// The 180 degrees added to the angle turn the joint so it faces the target joint instead
@@ -187,11 +187,11 @@ public class BuildingPart : MonoBehaviour {
 								transform.rotation.eulerAngles.y + signedAngle,
 								transform.rotation.eulerAngles.z
 							);
-		Vector3 newPosition = joint.ParetntBuildingPart.transform.position + joint.DirectionFromCenter + standButtJoint.DirectionToCenter;
+		Vector3 newPosition = joint.ParentBuildingPart.transform.position + joint.DirectionFromCenter + standButtJoint.DirectionToCenter;
 		// If the offsets cancel out, the new position would fall on the target part's centre, so
 		// the other offset is used.
-		if (newPosition == joint.ParetntBuildingPart.transform.position) {
-			transform.position = joint.ParetntBuildingPart.transform.position + joint.DirectionFromCenter + standButtJoint.DirectionFromCenter;
+		if (newPosition == joint.ParentBuildingPart.transform.position) {
+			transform.position = joint.ParentBuildingPart.transform.position + joint.DirectionFromCenter + standButtJoint.DirectionFromCenter;
 		} else {
 			transform.position = newPosition;
 		}
@@ -219,7 +219,7 @@ public class BuildingPart : MonoBehaviour {
 					if ((x.Type == JoinType.Both && y.Type == JoinType.Both) || (x.Type == JoinType.Female && y.Type == JoinType.Male) ||
 						(x.Type == JoinType.Male && y.Type == JoinType.Female)) return true;
 					return false;
-				}).Where(y => y.ParetntBuildingPart != gameObject).Where(y => y.JoinsTo.Contains(x.ParetntBuildingPart.GetComponent<BuildingPart>().PartType) && x.JoinsTo.Contains(y.ParetntBuildingPart.GetComponent<BuildingPart>().PartType))
+				}).Where(y => y.ParentBuildingPart != gameObject).Where(y => y.JoinsTo.Contains(x.ParentBuildingPart.GetComponent<BuildingPart>().PartType) && x.JoinsTo.Contains(y.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(y => Vector3.Distance(x.transform.position, y.transform.position) < .1f).OrderBy(y =>
 				Vector3.Distance(x.transform.position, y.transform.position)).FirstOrDefault();
 
@@ -232,7 +232,7 @@ public class BuildingPart : MonoBehaviour {
 		// the same spot, so the spot shows only one snap target.
 		connections.ToList().ForEach(x => {
 			var cols = Physics.OverlapSphere(x.transform.position, 0.1f);
-			var joinable = cols.Select(y => y.GetComponent<Joint>()).Where(y => y != null).Where(y => y.ParetntBuildingPart != gameObject)
+			var joinable = cols.Select(y => y.GetComponent<Joint>()).Where(y => y != null).Where(y => y.ParentBuildingPart != gameObject)
 				.Where(y => y.Type != JoinType.Both).Where(y => y.Type == x.Type).Where(y => !y.JoinsTo.Except(x.JoinsTo).Any())
 				.Where(y => Vector3.Distance(x.transform.position, y.transform.position) < .1f).OrderBy(y =>
 				Vector3.Distance(x.transform.position, y.transform.position)).FirstOrDefault();
@@ -241,7 +241,7 @@ public class BuildingPart : MonoBehaviour {
 			}
 		});
 		// Stability nodes are connected before the stability calculation, because that calculation
-		// reads their ConectedTo links.
+		// reads their ConnectedTo links.
 		stabilityNodes.ForEach(x => {
 			x.CalculateConnection();
 		});
@@ -268,8 +268,8 @@ public class BuildingPart : MonoBehaviour {
 		connections.ToList().ForEach(x => {
 			x.gameObject.SetActive(true);
 		});
-		stabilityNodes.Where(x => x.ConectedTo != null).ToList().ForEach(x => {
-			var bp = x.ConectedTo.ParentBuildingPart;
+		stabilityNodes.Where(x => x.ConnectedTo != null).ToList().ForEach(x => {
+			var bp = x.ConnectedTo.ParentBuildingPart;
 			x.Disconnect();
 			if (bp != null) { 
 				bp.CalculateStability(null);
@@ -294,7 +294,7 @@ public class BuildingPart : MonoBehaviour {
 		placed = false;
 		// Joints on neighbouring parts that were hidden because they overlapped this part's joints
 		// are shown again, so those positions can take new parts after this one is gone.
-		connections.Where(x => x.JoinTo != null).SelectMany(x => x.JoinTo.ParetntBuildingPart.GetComponent<BuildingPart>().connections).
+		connections.Where(x => x.JoinTo != null).SelectMany(x => x.JoinTo.ParentBuildingPart.GetComponent<BuildingPart>().connections).
 			Where(x => x.gameObject.activeSelf == false).Where(x => connections.Any(y => Vector3.Distance(y.transform.position, x.transform.position) < 0.1f)).ToList().ForEach(x => {
 				x.gameObject.SetActive(true);
 			});
@@ -309,8 +309,8 @@ public class BuildingPart : MonoBehaviour {
 		// links, so they can still be recalculated afterwards.
 		List<BuildingPart> tmp = new List<BuildingPart>();
 		stabilityNodes.ToList().ForEach(x => {
-			if (x.ConectedTo != null) {
-				tmp.Add(x.ConectedTo.ParentBuildingPart);
+			if (x.ConnectedTo != null) {
+				tmp.Add(x.ConnectedTo.ParentBuildingPart);
 			}
 			tmp.AddRange(x.ConnectionFrom.Where(y => y.ParentBuildingPart != null).Select(y => y.ParentBuildingPart).ToList());
 			x.Disconnect();
@@ -454,12 +454,12 @@ public class BuildingPart : MonoBehaviour {
 			// Support from direct In nodes is the sum of the stabilities of the parts they rest
 			// on, scaled by stabilityCoefficient. With two supports at 1 and a coefficient of 0.7,
 			// this gives 1.4.
-			var connection = stabilityNodes.Where(x => x.NodeType == StabilityNodeType.In).Select(x => x.ConectedTo).Where(x => x != null).Select(x => x.ParentBuildingPart.stability).OrderByDescending(x => x).Sum();
+			var connection = stabilityNodes.Where(x => x.NodeType == StabilityNodeType.In).Select(x => x.ConnectedTo).Where(x => x != null).Select(x => x.ParentBuildingPart.stability).OrderByDescending(x => x).Sum();
 
 			// InOut nodes add a tenth of their neighbours' stability. With one InOut neighbour at
 			// 0.5 it adds 0.05, so a part resting on one supported part at 1 reaches 0.7 + 0.05 =
 			// 0.75.
-			var farConnection = stabilityNodes.Where(x => x.NodeType == StabilityNodeType.InOut).Select(x => x.ConectedTo).Where(x => x != null).Select(x => x.ParentBuildingPart.stability).Sum();
+			var farConnection = stabilityNodes.Where(x => x.NodeType == StabilityNodeType.InOut).Select(x => x.ConnectedTo).Where(x => x != null).Select(x => x.ParentBuildingPart.stability).Sum();
 			farConnection = farConnection * 0.1f;
 
 			float connection2 = connection * stabilityCoefficient;
@@ -469,19 +469,19 @@ public class BuildingPart : MonoBehaviour {
 			// once stability settles across the connected parts.
 			if (Mathf.Abs(newStability - stability) > 0) {
 				stability = newStability;
-				stabilityNodes.Where(x => x.NodeType == StabilityNodeType.In).Where(x => x.ConectedTo != null).ToList().ForEach(x => {
-					if (x.ConectedTo != null) {
-						x.ConectedTo.ParentBuildingPart.CalculateStability(command);
+				stabilityNodes.Where(x => x.NodeType == StabilityNodeType.In).Where(x => x.ConnectedTo != null).ToList().ForEach(x => {
+					if (x.ConnectedTo != null) {
+						x.ConnectedTo.ParentBuildingPart.CalculateStability(command);
 					}
 				});
-				stabilityNodes.Where(x => x.NodeType == StabilityNodeType.InOut).Where(x => x.ConectedTo != null).ToList().ForEach(x => {
-					if (x.ConectedTo != null) {
-						x.ConectedTo.ParentBuildingPart.CalculateStability(command);
+				stabilityNodes.Where(x => x.NodeType == StabilityNodeType.InOut).Where(x => x.ConnectedTo != null).ToList().ForEach(x => {
+					if (x.ConnectedTo != null) {
+						x.ConnectedTo.ParentBuildingPart.CalculateStability(command);
 					}
 				});
-				stabilityNodes.Where(x => x.NodeType == StabilityNodeType.Out).Where(x => x.ConectedTo != null).ToList().ForEach(x => {
-					if (x.ConectedTo != null) {
-						x.ConectedTo.ParentBuildingPart.CalculateStability(command);
+				stabilityNodes.Where(x => x.NodeType == StabilityNodeType.Out).Where(x => x.ConnectedTo != null).ToList().ForEach(x => {
+					if (x.ConnectedTo != null) {
+						x.ConnectedTo.ParentBuildingPart.CalculateStability(command);
 					}
 				});
 			}

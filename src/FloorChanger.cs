@@ -25,7 +25,7 @@ public class FloorChanger : MonoBehaviour
     }
 
     public void UpClick() {
-        GameController.GetInstance().RecalculeteMaxFloor();
+        GameController.GetInstance().RecalculateMaxFloor();
         // Recomputes the top floor first, since building may have changed it since the last click.
         if (CurrentFloor > GameController.GetInstance().MaxFloor) {
             return;
@@ -45,7 +45,7 @@ public class FloorChanger : MonoBehaviour
     }
 
     public void DownClick() {
-        GameController.GetInstance().RecalculeteMaxFloor();
+        GameController.GetInstance().RecalculateMaxFloor();
         if (CurrentFloor < 1) {
             return;
         }

@@ -161,7 +161,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// With no parts left MaxFloor keeps its previous value instead of falling to zero.
     /// </summary>
-    public void RecalculeteMaxFloor()
+    public void RecalculateMaxFloor()
     {
         var parts = GetAllBuildingParts();
         if (!parts.Any())

@@ -10,13 +10,13 @@ public class Joint : MonoBehaviour
     [SerializeField] public float RotationY;
     [SerializeField] public Joint JoinTo;
     [SerializeField] public JoinType Type;
-    [SerializeField, HideInInspector] public GameObject ParetntBuildingPart;
+    [SerializeField, HideInInspector] public GameObject ParentBuildingPart;
 
     public void Awake()
     {
         // The joint sits two levels below its building part, and the distance and direction
         // properties measure from that object.
-        ParetntBuildingPart = transform.parent.parent.gameObject;
+        ParentBuildingPart = transform.parent.parent.gameObject;
     }
 
     public float DistanceToEdge

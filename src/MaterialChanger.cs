@@ -16,7 +16,7 @@ public class MaterialChanger : MonoBehaviour
 
         for (int i = 0; i < buttons.Length; i++)
         {
-            buttons[i].Thick(i == type - 1);
+            buttons[i].Tick(i == type - 1);
         }
 
         GameController.GetInstance().ActiveMaterialType = mt;

@@ -8,7 +8,7 @@ public class MaterialChangerItem : MonoBehaviour
     /// <summary>
     /// Only toggles the tick marker object; the material itself is set by MaterialChanger.
     /// </summary>
-    public void Thick(bool thick) {
-        thickGo.SetActive(thick);
+    public void Tick(bool ticked) {
+        thickGo.SetActive(ticked);
     }
 }

@@ -3,14 +3,14 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Stability link between placed parts; each node keeps at most one ConectedTo and a list of nodes
+/// Stability link between placed parts; each node keeps at most one ConnectedTo and a list of nodes
 /// linked from it.
 /// </summary>
 public class StabilityNode : MonoBehaviour
 {
     public BuildingPart ParentBuildingPart;
 
-    public StabilityNode ConectedTo;
+    public StabilityNode ConnectedTo;
     public List<StabilityNode> ConnectionFrom = new List<StabilityNode>();
     public StabilityNodeType NodeType;
 
@@ -21,10 +21,10 @@ public class StabilityNode : MonoBehaviour
 
     public void Connect(StabilityNode node)
     {
-        // The first connection made stays ConectedTo; later ones are only added to ConnectionFrom.
-        if (ConectedTo == null)
+        // The first connection made stays ConnectedTo; later ones are only added to ConnectionFrom.
+        if (ConnectedTo == null)
         {
-            ConectedTo = node;
+            ConnectedTo = node;
         }
         if (!ConnectionFrom.Contains(node))
         {
@@ -34,7 +34,7 @@ public class StabilityNode : MonoBehaviour
 
     public void Disconnect()
     {
-        ConectedTo = null;
+        ConnectedTo = null;
         // Each neighbour drops this node and, if it depended on it, searches for a new connection.
         ConnectionFrom.ForEach(x =>
         {
@@ -48,9 +48,9 @@ public class StabilityNode : MonoBehaviour
         {
             ConnectionFrom.Remove(node);
         }
-        if (ConectedTo == node)
+        if (ConnectedTo == node)
         {
-            ConectedTo = null;
+            ConnectedTo = null;
             CalculateConnection();
         }
     }

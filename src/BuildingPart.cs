@@ -133,8 +133,8 @@ public class BuildingPart : MonoBehaviour {
 	protected void FixedUpdate() {
 		if (placed == false) {
 			if (CanBePlaced()) {
-				Color green = new Color(Color.blue.r, Color.blue.g, Color.blue.b, 0.3f);
-				GetComponent<MeshRenderer>().material.color = green;
+				Color blue = new Color(Color.blue.r, Color.blue.g, Color.blue.b, 0.3f);
+				GetComponent<MeshRenderer>().material.color = blue;
 			} else {
 				Color red = new Color(Color.red.r, Color.red.g, Color.red.b, 0.3f);
 				GetComponent<MeshRenderer>().material.color = red;
@@ -148,15 +148,15 @@ public class BuildingPart : MonoBehaviour {
 	/// </summary>
 	public virtual void Join(Joint joint) {
 		IsSnapped = true;
-		Joint standButtJoint = null;
+		Joint ownJoint = null;
 		if (joint.Type == JoinType.Both) {
-			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
+			ownJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Both).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		} else if (joint.Type == JoinType.Female) {
-			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
+			ownJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Male).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		} else if (joint.Type == JoinType.Male) {
-			standButtJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
+			ownJoint = connections.Where(x => x.JoinsTo.Contains(joint.ParentBuildingPart.GetComponent<BuildingPart>().PartType))
 				.Where(x => x.Type == JoinType.Female).OrderBy(x => Vector3.Distance(x.transform.position, joint.transform.position)).First();
 		}
 		var directions = new List<Vector3>(){
@@ -164,8 +164,8 @@ public class BuildingPart : MonoBehaviour {
 		};
 		// Up and down joints have no horizontal direction, so the part's forward axis is used
 		// instead when working out the yaw.
-		var podstawa = standButtJoint.DirectionFromCenter.normalized.Contained(directions) ? standButtJoint.ParentBuildingPart.transform.forward : standButtJoint.DirectionFromCenter.normalized;
-		var przystawka = joint.DirectionFromCenter.normalized.Contained(directions) ? joint.ParentBuildingPart.transform.forward * -1 : joint.DirectionFromCenter.normalized;
+		var ownDirection = ownJoint.DirectionFromCenter.normalized.Contained(directions) ? ownJoint.ParentBuildingPart.transform.forward : ownJoint.DirectionFromCenter.normalized;
+		var targetDirection = joint.DirectionFromCenter.normalized.Contained(directions) ? joint.ParentBuildingPart.transform.forward * -1 : joint.DirectionFromCenter.normalized;
 		// For a floor-like part snapping to a vertical joint, the target part's forward axis is
 		// flipped to the side this part is on, so the part extends away from the target part.
 		if (joint.DirectionFromCenter.normalized.Contained(directions) && new BuildingPartType[] { 
@@ -174,24 +174,24 @@ public class BuildingPart : MonoBehaviour {
 			var dir = transform.position - joint.ParentBuildingPart.transform.position;
 			var dot = Vector3.Dot(dir, joint.ParentBuildingPart.transform.forward);
 			if (dot > 0) {
-				przystawka = joint.ParentBuildingPart.transform.forward;
+				targetDirection = joint.ParentBuildingPart.transform.forward;
 			} else {
-				przystawka = joint.ParentBuildingPart.transform.forward * -1;
+				targetDirection = joint.ParentBuildingPart.transform.forward * -1;
 			}
 		}
 		// The 180 degrees added to the angle turn the joint so it faces the target joint instead
 		// of pointing the same way.
-		float signedAngle = Vector2.SignedAngle(new Vector2(przystawka.x, przystawka.z), new Vector2(podstawa.x, podstawa.z)) + 180;
+		float signedAngle = Vector2.SignedAngle(new Vector2(targetDirection.x, targetDirection.z), new Vector2(ownDirection.x, ownDirection.z)) + 180;
 		transform.rotation = Quaternion.Euler(
 								transform.rotation.eulerAngles.x,
 								transform.rotation.eulerAngles.y + signedAngle,
 								transform.rotation.eulerAngles.z
 							);
-		Vector3 newPosition = joint.ParentBuildingPart.transform.position + joint.DirectionFromCenter + standButtJoint.DirectionToCenter;
+		Vector3 newPosition = joint.ParentBuildingPart.transform.position + joint.DirectionFromCenter + ownJoint.DirectionToCenter;
 		// If the offsets cancel out, the new position would fall on the target part's centre, so
 		// the other offset is used.
 		if (newPosition == joint.ParentBuildingPart.transform.position) {
-			transform.position = joint.ParentBuildingPart.transform.position + joint.DirectionFromCenter + standButtJoint.DirectionFromCenter;
+			transform.position = joint.ParentBuildingPart.transform.position + joint.DirectionFromCenter + ownJoint.DirectionFromCenter;
 		} else {
 			transform.position = newPosition;
 		}
@@ -307,18 +307,18 @@ public class BuildingPart : MonoBehaviour {
 		});
 		// The parts linked through stability nodes are collected before Disconnect clears the
 		// links, so they can still be recalculated afterwards.
-		List<BuildingPart> tmp = new List<BuildingPart>();
+		List<BuildingPart> neighbours = new List<BuildingPart>();
 		stabilityNodes.ToList().ForEach(x => {
 			if (x.ConnectedTo != null) {
-				tmp.Add(x.ConnectedTo.ParentBuildingPart);
+				neighbours.Add(x.ConnectedTo.ParentBuildingPart);
 			}
-			tmp.AddRange(x.ConnectionFrom.Where(y => y.ParentBuildingPart != null).Select(y => y.ParentBuildingPart).ToList());
+			neighbours.AddRange(x.ConnectionFrom.Where(y => y.ParentBuildingPart != null).Select(y => y.ParentBuildingPart).ToList());
 			x.Disconnect();
 		});
 
 		// The parts that touched this one are recalculated later on the main thread, through the
 		// Dispatcher's queue, since they and their renderers may only be touched there.
-		UnityToolbag.Dispatcher.InvokeAsync(() => tmp.ForEach(y => y.CalculateStability(command)));
+		UnityToolbag.Dispatcher.InvokeAsync(() => neighbours.ForEach(y => y.CalculateStability(command)));
 		Destroy(gameObject);
 	}
 	private bool beingDestroyed;

@@ -88,7 +88,7 @@ public class BuildingPartItem : BuildingPart
         }
         // Every ground point must touch terrain or an allowed part other than this item itself; an
         // empty list passes.
-        bool canPlaceCouroutine = groundPoints.All(x =>
+        bool groundPointsSupported = groundPoints.All(x =>
         {
             
             // The small 0.05 radius only catches colliders touching the point itself.
@@ -109,7 +109,7 @@ public class BuildingPartItem : BuildingPart
                 }
             }
         }
-        return base.CanBePlaced() && canPlaceCouroutine;
+        return base.CanBePlaced() && groundPointsSupported;
         
     }
 }

@@ -11,7 +11,7 @@ public class ItemsMenuElement : MonoBehaviour
         GameController.GetInstance().SetActivePart(partToSpawn);
         // Finds the menu by object name, so renaming ItemsMenu in the scene breaks closing after a
         // pick.
-        GameObject toolsMenu = GameObject.Find("ItemsMenu");
-        toolsMenu.GetComponent<ItemsMenu>().HideMenu();
+        GameObject itemsMenu = GameObject.Find("ItemsMenu");
+        itemsMenu.GetComponent<ItemsMenu>().HideMenu();
     }
 }

@@ -21,8 +21,8 @@ public class LoadItem : MonoBehaviour, SaveLoadItem
 
     public void ItemClick()
     {
-        GameObject mm = GameObject.Find("Canvas");
-        mm.GetComponent<MainMenuController>().LoadFile(loadPath);
+        GameObject canvas = GameObject.Find("Canvas");
+        canvas.GetComponent<MainMenuController>().LoadFile(loadPath);
     }
 
     /// <summary>

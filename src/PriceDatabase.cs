@@ -755,25 +755,25 @@ public class PriceDatabase
     /// returns the zero cost. Tiered structural parts are keyed by Wood, Stone, SheetMetal, Armor
     /// and Twig, and never by None.
     /// </summary>
-    public PartPrice this[BuildingPartType index, MaterialType index2]
+    public PartPrice this[BuildingPartType partType, MaterialType materialType]
     {
         get
         {
             // Runs on every lookup, including misses, and writes the part and material to the
             // Unity console.
-            UnityEngine.Debug.Log($"{index}, {index2}");
+            UnityEngine.Debug.Log($"{partType}, {materialType}");
 
             // Only an entry that has this part type and also lists this material can match. A part
             // listed with the wrong material key falls through to the zero cost and is not
             // reported as an error. If the same part type ever appeared twice, the first entry in
             // list order that holds the material would win. So a later duplicate could add
             // materials but never override an earlier price.
-            var part = PriceDb.FirstOrDefault(x => x.PartType == index && x.PriceList.ContainsKey(index2));
+            var part = PriceDb.FirstOrDefault(x => x.PartType == partType && x.PriceList.ContainsKey(materialType));
 
             // The key is known to exist here because the match above required ContainsKey, so this
             // indexing cannot throw for a missing key.
             if (part != null)
-                return part.PriceList[index2];
+                return part.PriceList[materialType];
 
             // Fallback for an unlisted part or material. The four named resources are set to 0.
             // Every other field keeps its default value. A fresh object is built on each miss,

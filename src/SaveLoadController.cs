@@ -72,17 +72,17 @@ public class SaveLoadController : MonoBehaviour
         int width = Screen.width;
         int height = Screen.height;
         Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
-        Canvas can = GameObject.Find("Canvas").GetComponent<Canvas>();
+        Canvas canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
         // Hides the UI and waits for end of frame so ReadPixels captures only the rendered base
         // without menus.
-        can.enabled = false;
+        canvas.enabled = false;
         yield return new WaitForEndOfFrame();
         try
         {
             tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         }
         catch { }
-        can.enabled = true;
+        canvas.enabled = true;
         byte[] bytes = tex.EncodeToPNG();
         Destroy(tex);
         string base64Screen = Convert.ToBase64String(bytes);

@@ -36,7 +36,7 @@ public class SaveMenuController : MonoBehaviour
 
         con.savedGames.ForEach(x =>
         {
-            var go = Instantiate(SaveItem, content.transform, false);
+            var item = Instantiate(SaveItem, content.transform, false);
 
             var imgBytes = System.Convert.FromBase64String(x.screenBase64);
             // LoadImage resizes the texture to the decoded image, so the 2x2 size is replaced. The
@@ -46,7 +46,7 @@ public class SaveMenuController : MonoBehaviour
 
             var sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             thumbnails.Add(sp);
-            go.SetUi(sp, x.dateTime, x.savedPath, x.guid);
+            item.SetUi(sp, x.dateTime, x.savedPath, x.guid);
         });
     }
 }

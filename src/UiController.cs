@@ -105,11 +105,11 @@ public class UiController : MonoBehaviour
 
         if (selection.Any())
         {
-            var canRedOrLock =
+            var lockable =
                 selection.Where(x => x.HasCodelock).ToList();
 
-            var containsLocked = canRedOrLock.Any(x => x.IsCodeLockActive);
-            var containNotLocked = canRedOrLock.Any(x => !x.IsCodeLockActive);
+            var containsLocked = lockable.Any(x => x.IsCodeLockActive);
+            var containNotLocked = lockable.Any(x => !x.IsCodeLockActive);
 
             if (containsLocked && containNotLocked)
             {

@@ -200,8 +200,8 @@ public class BuildingPart : MonoBehaviour {
 	public virtual void Plant(bool calculateStability = true) {
 		placed = true;
 		snapped = true;
-		// Part types numbered 34 and above keep their solid material in transparent view.
-		if (GameController.GetInstance().transparentView && (int)PartType < 34) {
+		// Part types from LargeWoodenBox on keep their solid material in transparent view.
+		if (GameController.GetInstance().transparentView && PartType < BuildingPartType.LargeWoodenBox) {
 			SetTransparentView();
 		} else {
 			SetSolidMaterial();
@@ -462,9 +462,7 @@ public class BuildingPart : MonoBehaviour {
 			var farConnection = stabilityNodes.Where(x => x.NodeType == StabilityNodeType.InOut).Select(x => x.ConnectedTo).Where(x => x != null).Select(x => x.ParentBuildingPart.stability).Sum();
 			farConnection = farConnection * 0.1f;
 
-			float connection2 = connection * stabilityCoefficient;
-
-			float newStability = connection2 + farConnection;
+			float newStability = connection * stabilityCoefficient + farConnection;
 			// Neighbours are only recalculated when the value changed; this stops the recursion
 			// once stability settles across the connected parts.
 			if (Mathf.Abs(newStability - stability) > 0) {

@@ -35,7 +35,7 @@ public class CodelockController : MonoBehaviour
             if (gc.selection.Any()) gc.RemoveCodelockFromSelection();
             else if (gc.ActivePartGo != null) gc.RemoveCodelockFromActiveGo();
         }
-        else if (LockState == LockState.Unlock || LockState == default(LockState)) { 
+        else if (LockState == LockState.Unlock || LockState == LockState.Both) { 
             if (gc.selection.Any()) gc.AddCodelockToSelection();
             else if (gc.ActivePartGo != null) gc.AddCodelockToActiveGo();
         }

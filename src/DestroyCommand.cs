@@ -79,7 +79,7 @@ public class DestroyCommand : ICommand
         //order - first foundations, then the rest; the build commands are sorted with their parts,
         //so they stay parallel to buildingParts
         var sorted = buildingPartsData.Select((data, i) => (data, build: associateBuildCommands[i]))
-            .OrderBy(x => (int) x.data.type < 15 ? 0 : 1)
+            .OrderBy(x => x.data.type < BuildingPartType.WoodenWindowBars ? 0 : 1)
             .ThenBy(x => x.data.positionY).ToList();
         buildingPartsData = sorted.Select(x => x.data).ToList();
         associateBuildCommands = sorted.Select(x => x.build).ToList();

@@ -54,7 +54,7 @@ public class FloorChanger : MonoBehaviour
         if (infinity)
         {
             infinity = false;
-            CurrentFloor = Mathf.Max(0, (int)GameController.GetInstance().MaxFloor - 1);
+            CurrentFloor = Mathf.Max(0, GameController.GetInstance().MaxFloor - 1);
             upButton.interactable = true;
             downButton.interactable = true;
         }

@@ -197,7 +197,7 @@ public class GameController : MonoBehaviour
         }
         // The enum value indexes prefabBank directly, so the array order must match
         // BuildingPartType; ActivePart must be set or the cast throws.
-        GameObject newGo = Instantiate(prefabBank[(int)ActivePart],pos, Quaternion.Euler(0, 0, 0));
+        GameObject newGo = Instantiate(prefabBank[(int)ActivePart],pos, Quaternion.identity);
         // Lifts the spawned part by its own OffsetY so its base sits on the picked point.
         newGo.transform.position = new Vector3(pos.x, pos.y + newGo.GetComponent<BuildingPart>().OffsetY, pos.z);
         this.ActivePartGo = newGo;
@@ -290,7 +290,7 @@ public class GameController : MonoBehaviour
     {
         // Only types ordered before ROADTILE count towards upkeep, so the enum order decides what
         // is taxed.
-        List<BuildingPart> parts = GetAllBuildingParts().Where(x => (int)x.PartType < (int)BuildingPartType.ROADTILE).ToList();
+        List<BuildingPart> parts = GetAllBuildingParts().Where(x => x.PartType < BuildingPartType.ROADTILE).ToList();
         // Guards the division below; with no parts the sum is zero anyway.
         int divisor = parts.Count > 0 ? parts.Count : 1;
         PartPrice sum = parts.Select(x => priceDb[x.PartType, x.materialType]).GroupBy(x => 1)
@@ -370,14 +370,14 @@ public class GameController : MonoBehaviour
         ClearSelection();
         transparentView = true;
         // Only types ordered before TESLACOIL change transparency.
-        List<BuildingPart> buildingParts = GetAllBuildingParts().Where(x => (int)x.PartType < (int)BuildingPartType.TESLACOIL).ToList();
+        List<BuildingPart> buildingParts = GetAllBuildingParts().Where(x => x.PartType < BuildingPartType.TESLACOIL).ToList();
         buildingParts.ForEach(x => x.SetTransparentView());
     }
 
     public void SetNormalView()
     {
         transparentView = false;
-        List<BuildingPart> buildingParts = GetAllBuildingParts().Where(x => (int)x.PartType < (int)BuildingPartType.TESLACOIL).ToList();
+        List<BuildingPart> buildingParts = GetAllBuildingParts().Where(x => x.PartType < BuildingPartType.TESLACOIL).ToList();
         buildingParts.ForEach(x => x.SetNormalView());
         // Restoring normal view reapplies stability colours when that mode was active.
         if (!SolidView)

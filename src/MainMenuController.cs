@@ -26,9 +26,9 @@ public class MainMenuController : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        bool sound = (PlayerPrefs.GetInt("SoundOn", 1) == 1) ? true : false;
-        bool stability = (PlayerPrefs.GetInt("StabilityOn", 1) == 1) ? true : false;
-        bool fps = (PlayerPrefs.GetInt("FpsOn", 0) == 1) ? true : false;
+        bool sound = PlayerPrefs.GetInt("SoundOn", 1) == 1;
+        bool stability = PlayerPrefs.GetInt("StabilityOn", 1) == 1;
+        bool fps = PlayerPrefs.GetInt("FpsOn", 0) == 1;
 
         SoundSettings.isOn = sound;
         StabilitySettings.isOn = stability;

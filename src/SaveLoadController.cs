@@ -43,9 +43,9 @@ public class SaveLoadController : MonoBehaviour
 
         var building = GameObject.Find("Building");
         List<BuildingPart> spawned = new List<BuildingPart>();
-        // The structural parts (the first 15 types) are placed first, then each group from lowest
+        // The structural parts (Foundation to Roof) are placed first, then each group from lowest
         // height up, so supports exist before what rests on them.
-        foreach (var part in partList.OrderBy(x => (int)x.type < 15 ? 0 : 1).ThenBy(x=>x.positionY)) {
+        foreach (var part in partList.OrderBy(x => x.type < BuildingPartType.WoodenWindowBars ? 0 : 1).ThenBy(x=>x.positionY)) {
             var partPrefab = GameController.GetInstance().prefabBank[(int)part.type];
             BuildingPart spawnedPart = Instantiate(partPrefab, new Vector3(part.positionX, part.positionY, part.positionZ), Quaternion.Euler(part.rotationX,part.rotationY, part.rotationZ), building.transform).GetComponent<BuildingPart>();
             spawnedPart.materialType = part.materialType;
